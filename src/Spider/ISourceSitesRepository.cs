@@ -1,0 +1,8 @@
+using System;
+using Volo.Abp.Domain.Repositories;
+
+namespace QuaviNia.XTime.Spider.Spider;
+
+public interface ISourceSitesRepository : IRepository<SourceSites, Guid>
+{
+}
