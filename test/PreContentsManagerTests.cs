@@ -20,8 +20,7 @@ public class PreContentsManagerTests : SpiderTestBase
         PreContents preContent;
         using (new CurrentTenant().Change(tenantId))
         {
-            preContent = await Get<PreContentsManager>().CreateAsync(
-                sourceSite.Id, "标题", "item-a", "https://example.com/1", null, null, PreContentStatus.Normal, DealStatus.Undealt);
+            preContent = await CreatePreContentAsync(sourceSite.Id, "item-a");
         }
 
         Assert.Equal(sourceSite.Id, preContent.SourceSiteId);
@@ -34,12 +33,8 @@ public class PreContentsManagerTests : SpiderTestBase
     [Fact]
     public async Task Create_RejectsEmptyOrUnknownSourceSite()
     {
-        var manager = Get<PreContentsManager>();
-
-        await Assert.ThrowsAsync<BusinessException>(() => manager.CreateAsync(
-            Guid.Empty, "标题", "item-a", "https://example.com/1", null, null, PreContentStatus.Normal, DealStatus.Undealt));
-        await Assert.ThrowsAsync<BusinessException>(() => manager.CreateAsync(
-            Guid.NewGuid(), "标题", "item-a", "https://example.com/1", null, null, PreContentStatus.Normal, DealStatus.Undealt));
+        await Assert.ThrowsAsync<BusinessException>(() => CreatePreContentAsync(Guid.Empty, "item-a"));
+        await Assert.ThrowsAsync<BusinessException>(() => CreatePreContentAsync(Guid.NewGuid(), "item-a"));
     }
 
     [Fact]
