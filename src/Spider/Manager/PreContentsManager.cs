@@ -126,6 +126,6 @@ public class PreContentsManager:DomainService
         }
         
         
-        preContents.Code = code;
+        preContents.Code = code.Trim();
     }
 }
