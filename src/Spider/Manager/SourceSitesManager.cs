@@ -113,6 +113,6 @@ public class SourceSitesManager:DomainService
             }
         }
         
-        sourceSites.Code = code;
+        sourceSites.Code = code.Trim();
     }
 }
