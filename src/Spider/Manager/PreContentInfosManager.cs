@@ -80,7 +80,7 @@ public class PreContentInfosManager:DomainService
         [Required(ErrorMessage = "{0}不能为空。")] PreContents preContents,
         [Required(ErrorMessage = "{0}不能为空。")][MaxLength(50, ErrorMessage = "{0}长度不能超过{1}。")][MinLength(3, ErrorMessage = "{0}长度不能小于{1}。")] string code)
     {
-        // The lookup trims the code, but the untrimmed value is stored.
+        // The code is trimmed both for the lookup and when stored.
         var existing = await _preContentsRepository.FirstOrDefaultAsync(x => x.Code == code.Trim() && x.SourceSiteId == preContents.SourceSiteId).ConfigureAwait(false);
 
         // With no code yet, any match is a clash; otherwise a match on this same item is its own
@@ -94,6 +94,6 @@ public class PreContentInfosManager:DomainService
             throw new ArgumentException($"{nameof(code)}已经存在。");
         }
 
-        preContents.Code = code;
+        preContents.Code = code.Trim();
     }
 }
