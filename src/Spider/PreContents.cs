@@ -130,8 +130,7 @@ public class PreContents:Entity<Guid>,IMultiTenant,ISoftDelete
     /// </summary>
     public PreContents SetStatus([NotNull] PreContentStatus status)
     {
-        bool isDefined = System.Enum.IsDefined(typeof(PreContentStatus), status);
-        if (!isDefined)
+        if (!System.Enum.IsDefined(typeof(PreContentStatus), status))
         {
             throw new ArgumentException("{0}参数错误",nameof(status));
         }
@@ -144,8 +143,7 @@ public class PreContents:Entity<Guid>,IMultiTenant,ISoftDelete
     public PreContents SetDealStatus([NotNull] DealStatus dealStatus)
     {
         // Same guard as SetStatus, for the processing status.
-        bool isDefined = System.Enum.IsDefined(typeof(DealStatus), dealStatus);
-        if (!isDefined)
+        if (!System.Enum.IsDefined(typeof(DealStatus), dealStatus))
         {
             throw new ArgumentException("{0}参数错误",nameof(dealStatus));
         }
